@@ -63,6 +63,8 @@ public static class Scenes {
         GameObject guitar = AddInstrument("guitar", 0f, new float[] {0, 2, 4, 8}, new float[] {0, 5, 40, 150}, popup);
         guitar.AddComponent<EnabledStateManager>();
         InstrumentMusicPlayer riffs = guitar.AddComponent<InstrumentMusicPlayer>();
+        // Its clips follow one another, so its track does not loop.
+        guitar.GetComponent<AudioSource>().loop = false;
         riffs.musicClips = new List<AudioClip> {new AudioClip("riffA", 2f), new AudioClip("riffB", 3f), new AudioClip("riffC", 4f)};
         guitar.AddComponent<AutoScorer>();
 
@@ -133,8 +135,7 @@ public static class Scenes {
         UpgradableObject upgradable = instrument.AddComponent<UpgradableObject>();
         upgradable.multipliers = multipliers;
         upgradable.upgradeCosts = costs;
-        // The guitar's clips follow one another, so only the other tracks loop.
-        AddSource(instrument, name + "Track", 8f, name != "guitar");
+        AddSource(instrument, name + "Track", 8f, true);
         instrument.AddComponent<Button>().onClick.AddListener(instrument.AddComponent<ClickScorer>().Click);
         AddButton(name + " upgrade", null, upgradable.Upgrade);
 
