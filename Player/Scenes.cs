@@ -35,10 +35,10 @@ public static class Scenes {
         debugText.AddComponent<DebugTextDisplay>();
     }
 
-    // ScoreManager and the instruments come before SaveManager, as the project's script order has
-    // it, so that the save is loaded into them.
+    // SaveManager wakes first, as Unity may have it.
     private static void BuildMainGame () {
         clickClip = new AudioClip("click", 0.2f);
+        SaveManager save = new GameObject("SaveManager").AddComponent<SaveManager>();
 
         ScoreManager scoreManager = new GameObject("ScoreManager").AddComponent<ScoreManager>();
         scoreManager.scoreboard = new GameObject("Scoreboard").AddComponent<Text>();
@@ -114,7 +114,6 @@ public static class Scenes {
         GameReset reset = new GameObject("GameReset").AddComponent<GameReset>();
         AddButton("Reset", null, reset.ResetGame);
 
-        SaveManager save = new GameObject("SaveManager").AddComponent<SaveManager>();
         AddButton("Clear save", null, save.ClearSavedGame);
     }
 

@@ -28,8 +28,8 @@ public class AchievementManager : MonoBehaviour {
     public static List<Achievement> achievedList;
 
     // CONDITIONS
-    static Achievement tenClicks = new Achievement(() => StatManager.clicks >= 10);
-    static Achievement oneHundredDollars = new Achievement(() => StatManager.totalMoneyEarned >= 100);
+    Achievement tenClicks = new Achievement(() => StatManager.clicks >= 10);
+    Achievement oneHundredDollars = new Achievement(() => StatManager.totalMoneyEarned >= 100);
 
 	/// <summary>
 	/// Rebuilt in every Awake with both achievements listed as unachieved.

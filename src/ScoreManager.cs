@@ -13,7 +13,8 @@ public class ScoreManager : MonoBehaviour {
 
     private static bool scoreChanged;
 
-    void Awake () {
+    // Cleared as the scene goes, not in Awake, which may run after SaveManager's Awake loads the save.
+    void OnDestroy () {
         score = 0;
     }
 

@@ -60,12 +60,9 @@ public class EarningTests : PlayerTest {
     [Fact]
     public void AchievementsAreGottenOnceEachAtTenClicksAndAHundredDollars () {
         EnterGame();
-        for (int i = 0; i < 9; i++) {
-            Run("tap guitar");
-        }
-        Run("wait 0.1");
+        TapGuitar(9);
         Printed();
-        Run("tap guitar", "wait 0.1");
+        TapGuitar(1);
         Assert.Single(Regex.Matches(Printed(), "Achievement gotten!"));
 
         Run("call ScoreManager ChangeScore 100", "wait 1");
@@ -140,11 +137,23 @@ public class EarningTests : PlayerTest {
         ScoreManager.score = 3;
         Run("pause", "wait 2");
         ScoreManager.score = 50;
+        TapGuitar(10);
 
         Run("tap Reset", "wait 0.1");
         Assert.Equal("Intro", Engine.ActiveScene);
         EnterGame();
         Assert.Equal("MainGame", Engine.ActiveScene);
         Assert.Contains("Money: $3.00", Program.Show());
+
+        // The save has no clicks, so ten more get the achievement again.
+        TapGuitar(10);
+        Assert.Single(AchievementManager.achievedList);
+    }
+
+    private static void TapGuitar (int taps) {
+        for (int i = 0; i < taps; i++) {
+            Run("tap guitar");
+        }
+        Run("wait 0.1");
     }
 }

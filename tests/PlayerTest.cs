@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,13 +19,11 @@ public abstract class PlayerTest {
         NewRun();
     }
 
-    // Starts the player again as a new process would: no totals and no achievement gotten yet.
+    // Starts the player again as a new process would: no money and no totals.
     protected static void NewRun () {
+        ScoreManager.score = 0;
         StatManager.clicks = 0;
         StatManager.totalMoneyEarned = 0;
-        foreach (FieldInfo field in typeof(AchievementManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) {
-            typeof(Achievement).GetField("achieved", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(field.GetValue(null), false);
-        }
         Program.Start();
     }
 

@@ -133,7 +133,12 @@ public class GameObject : Object {
         }
         transform.parent = null;
         destroyed = true;
-        components.ForEach((Component component) => component.destroyed = true);
+        components.ForEach((Component component) => {
+            if (component.awoken) {
+                component.Send("OnDestroy");
+            }
+            component.destroyed = true;
+        });
         Engine.objects.Remove(this);
     }
 }
