@@ -24,23 +24,23 @@ public class SaveManager : MonoBehaviour {
     }
 
     public void Save () {
-        GameSave glob = new GameSave();
-        glob.clicks = StatManager.clicks;
-        glob.currMoney = ScoreManager.score;
-        glob.totalMoneyEarned = StatManager.totalMoneyEarned;
-        glob.instrumentStateList = InstrumentStateManager.GetInstrumentsForSerialization();
+        GameSave save = new GameSave();
+        save.clicks = StatManager.clicks;
+        save.currMoney = ScoreManager.score;
+        save.totalMoneyEarned = StatManager.totalMoneyEarned;
+        save.instrumentStateList = InstrumentStateManager.GetInstrumentsForSerialization();
 
         // Field order here must match ReadSave exactly; the file has no field names.
         using (BinaryWriter writer = new BinaryWriter(File.Create(savePath))) {
             // The leading marker lets the reader reject files not written in this format.
             writer.Write(saveFormatMarker);
-            writer.Write(glob.clicks);
-            writer.Write(glob.currMoney);
-            writer.Write(glob.totalMoneyEarned);
+            writer.Write(save.clicks);
+            writer.Write(save.currMoney);
+            writer.Write(save.totalMoneyEarned);
             // The count goes first so the reader knows how many name and index pairs follow.
-            writer.Write(glob.instrumentStateList.Count);
+            writer.Write(save.instrumentStateList.Count);
 
-            foreach (InstrumentState state in glob.instrumentStateList) {
+            foreach (InstrumentState state in save.instrumentStateList) {
                 // A null name is written as empty, since BinaryWriter cannot write null strings.
                 writer.Write(state.instrumentName ?? "");
                 writer.Write(state.currUpgradeNdx);
