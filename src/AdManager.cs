@@ -34,8 +34,7 @@ public class AdManager : MonoBehaviour {
         Advertisement.Initialize(gameID, false);
 
         // A missing key defaults to 1, so ads are allowed until the player opts out.
-        bool allowAds = PlayerPrefs.GetInt(adsKey, 1) == 1;
-        userAllowsAds = allowAds;
+        userAllowsAds = PlayerPrefs.GetInt(adsKey, 1) == 1;
     }
 
     void Start () {
